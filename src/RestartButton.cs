@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class RestartButton : MonoBehaviour {
+
+
+	public RestartButton (){
+
+	}
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		//Restart on touch
+		if (Input.touchCount > 0)
+		{
+			Rect r = gameObject.GetComponent<GUITexture>().GetScreenRect();
+			if (r.Contains(Input.GetTouch(0).position))
+			{
+				// Undo any pause so the reloaded level runs with sound and normal time.
+				AudioListener.pause = false;
+				Time.timeScale = 1;
+				Application.LoadLevel (Application.loadedLevel);
+			}
+
+		}
+	}
+}
