@@ -18,6 +18,11 @@ public class BlackOut : MonoBehaviour {
 	
 	}
 	
+	// Draws the overlay over the whole screen.
+	void OnGUI () {
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), m_FadeTexture);
+	}
+	
 	public void SetScreenOverlayColor(Color newScreenOverlayColor)
 	{
 		// SetPixel only takes effect on the texture after Apply.

@@ -279,6 +279,7 @@ public class LevelControl : MonoBehaviour {
 		{
 			// Once "Rated" exists, displayEndingBoard never prompts again.
 			PlayerPrefs.SetInt("Rated", 1);
+			no = true;
 			
 			Application.OpenURL("market://details?id=com.example.parkinggame");	
 			EndingBoard();
