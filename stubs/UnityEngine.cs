@@ -205,7 +205,7 @@ namespace UnityEngine
 
 		// What a draw of this texture shows: its name and its first applied pixel.
 		public override string ToString () {
-			return name + " " + applied[0];
+			return (name + " " + applied[0]).Trim ();
 		}
 	}
 
