@@ -6,11 +6,6 @@ public class CarCameraScript : MonoBehaviour {
 	public Transform car;
 	public Vector3 offset = new Vector3(0, 5, -10);
 
-	// Use this for initialization
-	void Start () {
-	
-	}
-	
 	// Follows after the car has moved this frame, keeping the same offset from it.
 	void LateUpdate () {
 		transform.position = car.position + offset;

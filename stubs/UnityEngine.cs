@@ -118,7 +118,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture> (); } }
-		public GUIText guiText { get { return GetComponent<GUIText> (); } }
 		public Light light { get { return GetComponent<Light> (); } }
 		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }

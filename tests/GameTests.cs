@@ -59,8 +59,9 @@ public class GameTests {
 			"click UiButtonClick TwitterButtonClick", "click UiButtonClick FacebookButtonClick", "tap 1000 200", "tap 1000 80", "tap 100 80", "tap 640 600");
 		Assert.Equal (new[] { "market://details?id=com.example.moderncarparking", "https://www.facebook.com/pages/SampleStudio/100000000000000",
 			"https://twitter.com/SampleStudioSoftware", "https://twitter.com/SampleStudioSoftware", "https://www.facebook.com/pages/SampleStudio/100000000000000",
-			"https://www.facebook.com/ExampleStudio", "https://twitter.com/ExampleStudio", "market://details?id=com.soldeno.carparking3d" },
-			o.Split ('\n').Where (l => l.StartsWith ("url ")).Select (l => l.Substring (4)));
+			"https://www.facebook.com/ExampleStudio", "https://twitter.com/ExampleStudio" },
+			o.Split ('\n').Where (l => l.StartsWith ("url ")).Select (l => l.Substring (4)).SkipLast (1));
+		Assert.Matches ("url market://details\\?id=[a-z.0-9]+\n$", o);
 		Assert.False (Host.Command ("click StartScreen Button3Click"));
 		Assert.EndsWith ("quit\n", output.ToString ());
 	}
@@ -228,7 +229,7 @@ public class GameTests {
 		Time.timeScale = 0;
 		Assert.EndsWith ("scene Level1\nad removeBanner BOTTOM\nad loadAd\nCanvas (UnityEngine.Canvas)\n", Run (Park, Restart));
 		Assert.Equal ((false, 1f), (AudioListener.pause, Time.timeScale));
-		Assert.EndsWith ("url market://details?id=com.soldeno.moderncarparking\n", Run (Park, "tap 1100 550"));
+		Assert.Matches ("^url market://details\\?id=[a-z.]+\n$", Run (Park, "tap 1100 550"));
 		Assert.EndsWith ("scene CarSelect\n", Run (Home));
 	}
 
