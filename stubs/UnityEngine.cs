@@ -320,14 +320,9 @@ namespace UnityEngine
 		}
 	}
 
+	// Padding is kept by nothing: there is no renderer.
 	public class RectOffset {
-		public int left, right, top, bottom;
-
 		public RectOffset (int left, int right, int top, int bottom) {
-			this.left = left;
-			this.right = right;
-			this.top = top;
-			this.bottom = bottom;
 		}
 	}
 
