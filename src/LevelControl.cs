@@ -196,9 +196,9 @@ public class LevelControl : MonoBehaviour {
 			isTriggerR = true;
 		}
 		
-		// Parking counts only while both goal markers are touched at once; OnTriggerExit clears
-		// each flag.
-		if(isTriggerL && isTriggerR){
+		// Parking counts only while both goal markers are touched at once, and only before the
+		// level has ended; OnTriggerExit clears each flag.
+		if(isTriggerL && isTriggerR && no && !won && !lost){
 				
 			setPoint();
 								
@@ -207,10 +207,10 @@ public class LevelControl : MonoBehaviour {
 			
 			for(int i = 0; i < rm.Length; ++i){
 				
-				// Only a result better than the stored one is saved and added to the total.
+				// Only a result better than the stored one is saved, and its gain added to the total.
 				if(levelNum-1 == i && starPoints > rm[i]){
+					PlayerPrefs.SetInt("starPoints", PlayerPrefs.GetInt("starPoints") + starPoints - rm[i]);
 					rm[i] = starPoints;					
-					PlayerPrefs.SetInt("starPoints", PlayerPrefs.GetInt("starPoints") + starPoints);
 					
 					// Car3 and Car4 go from 1 to 2 once, when the total exceeds 39 and 69 stars.
 					if(PlayerPrefs.GetInt("starPoints") > 39 && PlayerPrefs.GetInt("Car3") == 1){

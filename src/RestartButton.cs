@@ -17,7 +17,7 @@ public class RestartButton : MonoBehaviour {
 		if (Input.touchCount > 0)
 		{
 			Rect r = gameObject.GetComponent<GUITexture>().GetScreenRect();
-			if (r.Contains(Input.GetTouch(0).position))
+			if (r.Contains(Input.GetTouch(0).position) && Input.GetTouch(0).phase == TouchPhase.Ended)
 			{
 				// Undo any pause so the reloaded level runs with sound and normal time.
 				AudioListener.pause = false;

@@ -173,7 +173,7 @@ public class GameTests {
 	public void OnlyABetterResultIsSavedAndCounted () {
 		Play (Level0, "wait 12", Park, Restart, Park, Restart, "wait 12", Park);
 		Assert.Equal (3, Levels ()[0]);
-		Assert.Equal (2 + 3, PlayerPrefs.GetInt ("starPoints"));
+		Assert.Equal (3, PlayerPrefs.GetInt ("starPoints"));
 	}
 
 	[Fact]
@@ -203,6 +203,9 @@ public class GameTests {
 		Assert.False (Shown ("board"));
 		Run ("wait 1", "hit Fence");
 		Assert.True (Shown ("board") && !Shown ("next"));
+		Run (Park);
+		Assert.Equal (new[] { 0, -1 }, Levels ().Take (2));
+		Assert.Equal (0, PlayerPrefs.GetInt ("starPoints"));
 	}
 
 	[Fact]
