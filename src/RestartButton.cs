@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class RestartButton : MonoBehaviour {
 
-
-	public RestartButton (){
-
-	}
 	// Use this for initialization
 	void Start () {
 	
