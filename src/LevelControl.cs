@@ -86,11 +86,10 @@ public class LevelControl : MonoBehaviour {
 		// "Level8".
 		nextLevel = "Level" + (int.Parse (Application.loadedLevelName.Replace("Level", string.Empty)) + 1);
 
-		string lvlNum = nextLevel.Replace("Level", string.Empty);
 		
 		// levelNum is one more than the current scene's number, so the current level's slot in
 		// "levels" is levelNum-1.
-		levelNum = int.Parse (lvlNum);
+		levelNum = int.Parse (nextLevel.Replace("Level", string.Empty));
 		
 			
 		point = counterStart;
