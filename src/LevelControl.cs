@@ -40,7 +40,7 @@ public class LevelControl : MonoBehaviour {
 	private Canvas newCarText;
 	
 	public GUIStyle style;
-	private bool no = true;
+	private bool noRatePrompt = true;
 	
 	/// <summary>
 	/// Two counted fence hits end the level.
@@ -197,19 +197,19 @@ public class LevelControl : MonoBehaviour {
 		
 		// Parking counts only while both goal markers are touched at once, and only before the
 		// level has ended; OnTriggerExit clears each flag.
-		if(isTriggerL && isTriggerR && no && !won && !lost){
+		if(isTriggerL && isTriggerR && noRatePrompt && !won && !lost){
 				
 			setPoint();
 								
 			// Per-level values: -1 locked, 0 unlocked with no stars, 1 to 3 best stars.
-			int[] rm = PlayerPrefsX.GetIntArray("levels");
+			int[] levels = PlayerPrefsX.GetIntArray("levels");
 			
-			for(int i = 0; i < rm.Length; ++i){
+			for(int i = 0; i < levels.Length; ++i){
 				
 				// Only a result better than the stored one is saved, and its gain added to the total.
-				if(levelNum-1 == i && starPoints > rm[i]){
-					PlayerPrefs.SetInt("starPoints", PlayerPrefs.GetInt("starPoints") + starPoints - rm[i]);
-					rm[i] = starPoints;					
+				if(levelNum-1 == i && starPoints > levels[i]){
+					PlayerPrefs.SetInt("starPoints", PlayerPrefs.GetInt("starPoints") + starPoints - levels[i]);
+					levels[i] = starPoints;					
 					
 					// Car3 and Car4 go from 1 to 2 once, when the total exceeds 39 and 69 stars.
 					if(PlayerPrefs.GetInt("starPoints") > 39 && PlayerPrefs.GetInt("Car3") == 1){
@@ -226,15 +226,15 @@ public class LevelControl : MonoBehaviour {
 					
 				}else if(levelNum == i && starPoints > 0){
 					
-					if (rm[i] == -1){
+					if (levels[i] == -1){
 					
-						rm[i] = 0;
+						levels[i] = 0;
 					}
 					break;
 				}
 			}
 			
-			PlayerPrefsX.SetIntArray("levels", rm);	
+			PlayerPrefsX.SetIntArray("levels", levels);	
 				
 			if(!won && !lost){
 				displayEndingBoard();		
@@ -254,8 +254,9 @@ public class LevelControl : MonoBehaviour {
 	
 	void OnGUI() {
 	
-		// When no is false the rating window is shown, and its buttons build the ending board.
-		if(!no) {	
+		// When noRatePrompt is false the rating window is shown, and its buttons build the ending
+		// board.
+		if(!noRatePrompt) {	
 			windowRect = GUILayout.Window(0,windowRect,DoMyWindow,"");
 			// Size and centre are set after each Window call, so the window stays half the
 			// screen's width and a third of its height, centred.
@@ -278,14 +279,14 @@ public class LevelControl : MonoBehaviour {
 		{
 			// Once "Rated" exists, displayEndingBoard never prompts again.
 			PlayerPrefs.SetInt("Rated", 1);
-			no = true;
+			noRatePrompt = true;
 			
 			Application.OpenURL("market://details?id=com.example.parkinggame");	
 			EndingBoard();
 		}
 		if (GUILayout.Button("No", GUILayout.Height(Screen.height/8)))
 		{
-			no = true;
+			noRatePrompt = true;
 			EndingBoard();
 		}		
 		
@@ -329,10 +330,10 @@ public class LevelControl : MonoBehaviour {
 		
 		// Prompts for a rating when levelNum is a multiple of 3, until the player has rated.
 		if(!PlayerPrefs.HasKey("Rated") && levelNum % 3 == 0){		
-			no = false;
+			noRatePrompt = false;
 		}
 		else{
-			no = true;
+			noRatePrompt = true;
 			EndingBoard();	
 		}
 		
