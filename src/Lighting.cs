@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class Lighting : MonoBehaviour {
 	
-	Color col = new Color32(206,206, 206, 255);
-	Color col2 = new Color32(255,255, 255, 255);
+	Color ambientColor = new Color32(206,206, 206, 255);
+	Color lightColor = new Color32(255,255, 255, 255);
 	
 	
 	// Use this for initialization
 	void Start () {	
-		RenderSettings.ambientLight = col;
+		RenderSettings.ambientLight = ambientColor;
 		// light is the Light on this object, which LevelControl adds to "Directional light2".
-		light.color = col2;
+		light.color = lightColor;
 		
 		transform.position = new Vector3(0,1954.1f,-70.264f);
 		transform.rotation = Quaternion.Euler(new Vector3(66.9f,134.6f,-180f));
